@@ -15,7 +15,7 @@ namespace TcpServerTester
         {
             bool isNoHit = false;
 
-            if (iByteNum < 0 || iBitNum < 0 || iBitNum > 7 || tmpByte.Length + 1 < iByteNum) {
+            if (iByteNum < 0 || iBitNum < 0 || iBitNum > 7 || tmpByte.Length - 1 < iByteNum) {
                 throw new OverflowException();
             }
 
@@ -35,7 +35,7 @@ namespace TcpServerTester
         //----------------------------------------------------------------------
         static public void SetBitToByteArray(byte[] tmpByte, int iByteNum, int iBitNum, bool bValue)
         {
-            if (iByteNum < 0 || iBitNum < 0 || iBitNum > 7 || tmpByte.Length + 1 < iByteNum) {
+            if (iByteNum < 0 || iBitNum < 0 || iBitNum > 7 || tmpByte.Length - 1 < iByteNum) {
                 throw new OverflowException();
             }
 
@@ -67,7 +67,7 @@ namespace TcpServerTester
             int iValue = 0;
             byte[] dByte = new byte[4];
 
-            if (iStartNum < 0 || iCloseNum < 0 || tmpByte.Length + 1 < iStartNum || tmpByte.Length + 1 < iCloseNum || iStartNum > iCloseNum || iCloseNum-iStartNum > sizeof(Int32)) {
+            if (iStartNum < 0 || iCloseNum < 0 || tmpByte.Length - 1 < iStartNum || tmpByte.Length - 1 < iCloseNum || iStartNum > iCloseNum || iCloseNum-iStartNum >= sizeof(Int32)) {
                 throw new OverflowException();
             }
 
@@ -87,7 +87,7 @@ namespace TcpServerTester
         //----------------------------------------------------------------------
         static public void SetIntToByteArray(byte[] rcvByte, int iStartNum, int iCloseNum, int iValue)
         {
-            if (iStartNum < 0 || iCloseNum < 0 || rcvByte.Length + 1 < iStartNum || rcvByte.Length + 1 < iCloseNum || iStartNum > iCloseNum || iCloseNum-iStartNum > sizeof(Int32)) {
+            if (iStartNum < 0 || iCloseNum < 0 || rcvByte.Length - 1 < iStartNum || rcvByte.Length - 1 < iCloseNum || iStartNum > iCloseNum || iCloseNum-iStartNum >= sizeof(Int32)) {
                 throw new OverflowException();
             }
 
@@ -112,7 +112,7 @@ namespace TcpServerTester
         {
             string hexStr = "";
 
-            if (iStartNum < 0 || iCloseNum < 0 || rcvByte.Length + 1 < iStartNum || rcvByte.Length + 1 < iCloseNum || iStartNum > iCloseNum) {
+            if (iStartNum < 0 || iCloseNum < 0 || rcvByte.Length - 1 < iStartNum || rcvByte.Length - 1 < iCloseNum || iStartNum > iCloseNum) {
                 throw new OverflowException();
             }
 

@@ -60,6 +60,8 @@ namespace TcpServerTester
             Assert.Throws<OverflowException>(() => ByteArrayUtil.GetBitByByteArray(tmpByte, -1, 0));
             Assert.Throws<OverflowException>(() => ByteArrayUtil.GetBitByByteArray(tmpByte, 0, 8));
             Assert.Throws<OverflowException>(() => ByteArrayUtil.SetBitToByteArray(tmpByte, 0, 8, true));
+            Assert.Throws<OverflowException>(() => ByteArrayUtil.GetBitByByteArray(tmpByte, 2, 0));
+            Assert.Throws<OverflowException>(() => ByteArrayUtil.SetBitToByteArray(tmpByte, 2, 0, true));
         }
 
         [Fact]
@@ -71,6 +73,18 @@ namespace TcpServerTester
             Assert.Throws<OverflowException>(() => ByteArrayUtil.GetIntByByteArray(tmpByte, 0, 5));
             Assert.Throws<OverflowException>(() => ByteArrayUtil.SetIntToByteArray(tmpByte, 0, 5, 1));
             Assert.Throws<OverflowException>(() => ByteArrayUtil.GetHexStrByByteArray(tmpByte, 2, 1));
+        }
+
+        [Fact]
+        public void RangeCallsRejectFiveBytesAndAnEndPastTheArray()
+        {
+            byte[] tmpByte = { 0x01, 0x02, 0x03, 0x04, 0x05, 0x06 };
+            Assert.Throws<OverflowException>(() => ByteArrayUtil.GetIntByByteArray(tmpByte, 0, 4));
+            Assert.Throws<OverflowException>(() => ByteArrayUtil.SetIntToByteArray(tmpByte, 0, 4, 1));
+            Assert.Throws<OverflowException>(() => ByteArrayUtil.GetIntByByteArray(tmpByte, 4, 6));
+            Assert.Throws<OverflowException>(() => ByteArrayUtil.SetIntToByteArray(tmpByte, 4, 6, 1));
+            Assert.Throws<OverflowException>(() => ByteArrayUtil.GetHexStrByByteArray(tmpByte, 4, 6));
+            Assert.Equal(new byte[] { 0x01, 0x02, 0x03, 0x04, 0x05, 0x06 }, tmpByte);
         }
 
         [Fact]
