@@ -13,7 +13,7 @@ namespace TcpServerTester
         //----------------------------------------------------------------------
         static public bool GetBitByByteArray(byte[] tmpByte, int iByteNum, int iBitNum)
         {
-            bool isNoHit = false;
+            bool isHit = false;
 
             if (iByteNum < 0 || iBitNum < 0 || iBitNum > 7 || tmpByte.Length - 1 < iByteNum) {
                 throw new OverflowException();
@@ -24,10 +24,10 @@ namespace TcpServerTester
             string str = "00000000"+Convert.ToString(tmpByte[iByteNum], 2);
             str = str.Substring(str.Length-8);
             if (str[7-iBitNum] == '1') {
-                isNoHit = true;
+                isHit = true;
             }
 
-            return isNoHit;
+            return isHit;
         }
 
         //----------------------------------------------------------------------
